@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Parameterless void signature, the shape of HandleOnGameStarted.
+/// </summary>
+public delegate void GameEventDelegate();

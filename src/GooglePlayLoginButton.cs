@@ -1,0 +1,32 @@
+using UnityEngine;
+using System.Collections;
+
+public class GooglePlayLoginButton : MonoBehaviour {
+    UISprite sprite;
+    UIButton button;
+
+    // Use this for initialization
+    void Start () {
+        this.button = GetComponent<UIButton>();
+        this.sprite = GetComponent<UISprite>();
+        StartCoroutine(DoUpdate());
+        EventDelegate.Add(button.onClick, DoLogin);
+    }
+    
+    void SetEnabled(bool state) {
+        button.enabled = state;
+        sprite.enabled = state;
+    }
+    
+    public void DoLogin() {
+        GooglePlayServices.Login();
+        SetEnabled(false);
+    }
+    
+    IEnumerator DoUpdate() {
+        while(true) {
+            SetEnabled(GooglePlayServices.is_auth == 0);
+            yield return new WaitForSeconds(0.25f);
+        }
+    }
+}

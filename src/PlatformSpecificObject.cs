@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PlatformSpecificObject : MonoBehaviour {
+
+	void Start () 
+	{
+
+	}
+
+	void Update () 
+	{
+		
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PlayOnceAnimation : MonoBehaviour {
+
+    void Start () {
+    }
+
+    public void KillMe() {
+        Destroy(this.gameObject);
+    }
+
+    void Update () {
+    }
+}

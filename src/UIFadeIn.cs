@@ -1,0 +1,15 @@
+using UnityEngine;
+using AnimationOrTween;
+
+public class UIFadeIn : MonoBehaviour
+{
+	void Start () 
+	{
+		
+	}
+
+	void Update () 
+	{
+		
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class UIFx : MonoBehaviour {
+
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}
