@@ -21,8 +21,8 @@ public class LeaderboardsButton : MonoBehaviour {
 					Social.ShowLeaderboardUI();
 				}
 			});
-		
-		Social.ShowLeaderboardUI();		
+		else
+			Social.ShowLeaderboardUI();		
 	}
 	
 	// Update is called once per frame

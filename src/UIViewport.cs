@@ -41,7 +41,7 @@ public class UIViewport : MonoBehaviour
 				(br.x - tl.x) / Screen.width, (tl.y - br.y) / Screen.height);
 
 			// Orthographic size scales with the viewport's height fraction, so fullSize 5 with a
-			// height of 0.5 gives 3.
+			// height of 0.5 gives 2.5.
 			float full = fullSize * rect.height;
 
 			if (rect != mCam.rect) mCam.rect = rect;
