@@ -17,9 +17,8 @@ namespace GooglePlayGames {
             get { return instance ?? (instance = new PlayGamesPlatform()); }
         }
 
-        public static PlayGamesPlatform Activate() {
+        public static void Activate() {
             Social.Active = Instance;
-            return Instance;
         }
 
         public ILocalUser localUser {

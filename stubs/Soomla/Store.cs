@@ -5,11 +5,7 @@ using System.Linq;
 
 namespace Soomla.Store {
     public interface IStoreAssets {
-        int GetVersion();
-        VirtualCurrency[] GetCurrencies();
         VirtualGood[] GetGoods();
-        VirtualCurrencyPack[] GetCurrencyPacks();
-        VirtualCategory[] GetCategories();
     }
 
     public class PurchasableVirtualItem {
@@ -37,7 +33,7 @@ namespace Soomla.Store {
     }
 
     public class MarketItem {
-        public enum Consumable { NONCONSUMABLE, CONSUMABLE }
+        public enum Consumable { NONCONSUMABLE }
 
         public MarketItem(string productId, Consumable consumable, double price) { }
     }

@@ -121,7 +121,7 @@ namespace UnityEngine {
         public Texture2D texture;
 
         public Bounds bounds {
-            get { return new Bounds(Vector3.zero, new Vector3(texture.width / 100f, texture.height / 100f, 0)); }
+            get { return new Bounds { size = new Vector3(texture.width / 100f, texture.height / 100f, 0) }; }
         }
     }
 

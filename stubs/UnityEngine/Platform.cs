@@ -75,7 +75,7 @@ namespace UnityEngine {
         protected string name;
         List<string> calls = new List<string>();
 
-        public AndroidJavaObject(string className, params object[] args) {
+        public AndroidJavaObject(string className) {
             name = className;
         }
 
