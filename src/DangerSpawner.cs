@@ -53,7 +53,7 @@ public class DangerSpawner : MonoBehaviour {
             
             Vector2 size = new Vector2(UnityEngine.Camera.main.pixelWidth/100f + this.extraWidth, height);
             
-            return new Rect(center.x - size.x/2f, center.y + size.y/2f, size.x, size.y);
+            return new Rect(center.x - size.x/2f, center.y - size.y/2f, size.x, size.y);
         }
     }
     

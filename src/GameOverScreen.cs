@@ -74,7 +74,7 @@ public class GameOverScreen : MonoBehaviour
 		
 		btn_restart.gameObject.SetActive(false);
 		
-		GetComponent<UIPanel>().enabled = false;
+		GetComponent<UIPanel>().enabled = true;
 		float t = 0;
 		// t advances after the yield, so the first frame draws at zero. The exact end value is set
 		// after each such loop.
