@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using RangeAttribute = UnityEngine.RangeAttribute;
 
 public class DangerSpawner : MonoBehaviour {
     public GameObject missilePrefab;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using RangeAttribute = UnityEngine.RangeAttribute;
 
 public class Decal : MonoBehaviour {
     [Range(0,8)]

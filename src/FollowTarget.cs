@@ -1,5 +1,4 @@
 using UnityEngine;
-using RangeAttribute = UnityEngine.RangeAttribute;
 
 public class FollowTarget : MonoBehaviour {
     public Transform target;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using RangeAttribute = UnityEngine.RangeAttribute;
-using HideInInspector = UnityEngine.HideInInspector;
 
 public class Scrolling : MonoBehaviour {
 
