@@ -14,7 +14,7 @@ public class InfiniteHorizontalStrip : MonoBehaviour {
         spriteRenderer = GetComponent<SpriteRenderer>();
         spriteRenderer.enabled = false;
         if( useHeight ) {
-            unit_width = ((float)spriteRenderer.sprite.texture.height)/100.0f;
+            unit_width = spriteRenderer.sprite.texture.height/100.0f;
         } else {
             unit_width = spriteRenderer.sprite.bounds.size.x - 0.01f;
         }
