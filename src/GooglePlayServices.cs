@@ -17,7 +17,7 @@ public class GooglePlayServices : MonoBehaviour {
         StoreEvents.OnItemPurchased += HandleOnItemPurchased;
     }
     
-    void HandleOnItemPurchased (PurchasableVirtualItem item, string something)
+    void HandleOnItemPurchased (PurchasableVirtualItem item, string payload)
     {
         if( item.ID == GooglePlayStoreAssets.no_ads_id ) {
             GooglePlayServices.no_ads = 1;

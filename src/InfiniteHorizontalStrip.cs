@@ -31,12 +31,12 @@ public class InfiniteHorizontalStrip : MonoBehaviour {
         }
         for(float pos=min.x; pos <= max.x; pos += unit_width/2) {
             float posX = Mathf.Floor(pos/unit_width) * unit_width;
-            fillPositionIsRequired(posX);
+            fillPositionIfRequired(posX);
         }
 
     }
     
-    void fillPositionIsRequired(float pos) {
+    void fillPositionIfRequired(float pos) {
         if( pieces.ContainsKey(pos) ) {
             pieces[pos].SetActive(true);
         } else {
