@@ -18,7 +18,7 @@ public class Missile : MonoBehaviour {
 	void FixedUpdate () {
         transform.position += (Vector3)velocity * Time.fixedDeltaTime;
         float angle = Mathf.Atan2(velocity.y, velocity.x);
-        transform.rotation = Quaternion.AngleAxis(angle * 180/Mathf.PI + 90, Vector3.forward);
+        transform.rotation = Quaternion.AngleAxis(angle * Mathf.Rad2Deg + 90, Vector3.forward);
 	}
 	
 	void OnTriggerEnter2D(Collider2D coll) {
