@@ -54,14 +54,14 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job01_SplashLoadsGameplay() {
+    public void SplashLoadsGameplay() {
         Run("click Splash", "wait 0.1");
         Assert.Null(GameObject.Find("Splash"));
         Assert.NotNull(GameObject.Find("Player"));
     }
 
     [Fact]
-    public void Job02_StartButtonFadesTheStartScreenAndStartsTheRun() {
+    public void StartButtonFadesTheStartScreenAndStartsTheRun() {
         Run("click Splash", "click StartButton", "wait 0.1");
         Assert.True(GameObject.Find("Logo").transform.position.y > 1.5f);
         Assert.True(GameObject.Find("StartScreen").GetComponent<UIPanel>().alpha < 1);
@@ -72,7 +72,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job03_PlayerStandsUntilTheRunThenEachTapTurnsIt() {
+    public void PlayerStandsUntilTheRunThenEachTapTurnsIt() {
         Run("click Splash", "wait 0.5");
         Assert.Equal(0f, X());
         Run("click StartButton", "wait 0.5");
@@ -83,7 +83,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job04_MissilesSpawnAboveTheScreenAndLandWithCraterExplosionAndShake() {
+    public void MissilesSpawnAboveTheScreenAndLandWithCraterExplosionAndShake() {
         Run("click Splash", "click StartButton", "wait 1.05");
         Missile missile = Object.FindObjectOfType<Missile>();
         Assert.True(missile.transform.position.y > 4);
@@ -98,7 +98,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job05_CoinFallsRestsAndIsPickedUpWithEffectSoundAndPoof() {
+    public void CoinFallsRestsAndIsPickedUpWithEffectSoundAndPoof() {
         Run("click Splash", "wait 0.1");
         GameObject coin = Object.FindObjectOfType<DangerSpawner>().coinPrefab;
         Object.Instantiate(coin, new Vector3(X() + 3, 0), Quaternion.identity);
@@ -113,7 +113,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job06_MissileOnThePlayerEndsTheRun() {
+    public void MissileOnThePlayerEndsTheRun() {
         Run("click Splash", "click StartButton");
         ScoreOneAndDie();
         Assert.True(Game.isOver);
@@ -127,7 +127,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job07_GameOverScreenReportsFadesInCountsUpAndCelebratesANewBest() {
+    public void GameOverScreenReportsFadesInCountsUpAndCelebratesANewBest() {
         Run("click Splash", "wait 0.1");
         ScoreOneAndDie();
         Assert.Contains("[play games] score 1 on LEADERBOARD_ID", output.ToString());
@@ -145,7 +145,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job08_RestartClosesTheScreenAndStartsANewSession() {
+    public void RestartClosesTheScreenAndStartsANewSession() {
         Run("click Splash", "wait 0.1");
         ScoreOneAndDie();
         Run("wait 1.5", "click RestartButton", "wait 0.5");
@@ -162,7 +162,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job09_ScoreLabelShowsTheMoneyWithTwoDigits() {
+    public void ScoreLabelShowsTheMoneyWithTwoDigits() {
         Run("click Splash", "click StartButton");
         Drop(5);
         Run("wait 0.5");
@@ -170,7 +170,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job10_CameraFollowsSmoothlyAndShakes() {
+    public void CameraFollowsSmoothlyAndShakes() {
         Run("click Splash", "click StartButton", "wait 1");
         Assert.InRange(Camera.main.transform.position.x, 0.1f, X() - 0.1f);
         Assert.Equal(0f, Camera.main.transform.position.y);
@@ -180,7 +180,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job11_PlayedSoundGoesWhenItsClipEnds() {
+    public void PlayedSoundGoesWhenItsClipEnds() {
         Run("click Splash", "wait 0.1");
         SoundManager.PlaySound(SoundManager.sounds.click);
         Assert.Contains("[audio] click volume 0.8", output.ToString());
@@ -190,7 +190,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job12_MuteIsSavedAndRestoredAtTheNextLaunch() {
+    public void MuteIsSavedAndRestoredAtTheNextLaunch() {
         Run("click Splash", "wait 0.1", "click Mute");
         Assert.Equal(0f, AudioListener.volume);
         Player.Launch();
@@ -204,7 +204,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job13_LoginAndLogoutButtonsFollowTheSignIn() {
+    public void LoginAndLogoutButtonsFollowTheSignIn() {
         Run("click Splash", "wait 0.3");
         Assert.Equal(1, GooglePlayServices.is_auth);
         Assert.True(Enabled("Logout"));
@@ -219,7 +219,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job14_LeaderboardsSignInFirstAndOpenOnceWithTheKeptScore() {
+    public void LeaderboardsSignInFirstAndOpenOnceWithTheKeptScore() {
         Run("click Splash", "wait 0.1");
         ScoreOneAndDie();
         Run("click Logout", "click Leaderboards");
@@ -228,7 +228,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job15_ShareSendsTheScoreFromTheCurrentActivity() {
+    public void ShareSendsTheScoreFromTheCurrentActivity() {
         Run("click Splash", "wait 0.1");
         ScoreOneAndDie();
         Run("click Share");
@@ -238,7 +238,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job16_NoAdsPurchaseIsAnsweredUnpaid() {
+    public void NoAdsPurchaseIsAnsweredUnpaid() {
         Run("click Splash", "wait 0.3");
         Assert.Equal(0, GooglePlayServices.no_ads);
         Assert.True(Enabled("NoAds"));
@@ -250,7 +250,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job17_BannerAtGameOverInterstitialAfterTheCooldownThenNotAgainFor40Seconds() {
+    public void BannerAtGameOverInterstitialAfterTheCooldownThenNotAgainFor40Seconds() {
         Run("click Splash", "wait 0.1");
         ScoreOneAndDie();
         Assert.Contains("[ads] banner banner-unit shown", output.ToString());
@@ -269,7 +269,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job18_BackgroundTilesScrollsAndTurns() {
+    public void BackgroundTilesScrollsAndTurns() {
         Run("click Splash", "click StartButton", "wait 1.05");
         float[] tiles = Host.Objects.Where(o => o.name == "Ground_fill").Select(o => o.transform.position.x).ToArray();
         Assert.True(tiles.Min() < Camera.main.transform.position.x - 2.4f && tiles.Max() + 2.5f > Camera.main.transform.position.x + 2.4f);
@@ -282,7 +282,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job19_EffectsExplosionsAndSmokeCleanThemselvesUp() {
+    public void EffectsExplosionsAndSmokeCleanThemselvesUp() {
         Run("click Splash", "wait 0.1");
         Drop(-1);
         Drop(1);
@@ -304,7 +304,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void Job20_ViewportCameraFollowsItsMarkers() {
+    public void ViewportCameraFollowsItsMarkers() {
         Run("click Splash", "wait 0.1");
         Camera camera = GameObject.Find("Viewport Camera").GetComponent<Camera>();
         Assert.Equal(0.5f, camera.rect.y, 3);
